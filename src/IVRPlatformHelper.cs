@@ -1,0 +1,7 @@
+/// <summary>
+/// The headset's platform services that controller profiles use.
+/// </summary>
+public interface IVRPlatformHelper
+{
+	void RefreshControllersReference();
+}
