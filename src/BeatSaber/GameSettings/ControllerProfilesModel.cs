@@ -26,9 +26,7 @@ namespace BeatSaber.GameSettings
 			};
 			var saved = controllerProfilesSaveData.profiles;
 			for (var i = 0; i < kCustomProfilesCount; i++) {
-				profiles.Add(i < saved.Length
-					? ControllerProfile.FromSaveData(saved[i], i)
-					: new ControllerProfile("CONTROLLER_PROFILES_LABEL_CUSTOM", i, true, false, default, default));
+				profiles.Add(ControllerProfile.FromSaveData(i < saved.Length ? saved[i] : new ControllerProfileSaveData(false, default, default), i));
 			}
 			this.profiles = profiles;
 			this.UpdateSelectedProfile(0, true);
