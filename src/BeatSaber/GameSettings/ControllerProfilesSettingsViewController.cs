@@ -63,7 +63,7 @@ namespace BeatSaber.GameSettings
 				this._profilesDropdown.SetTexts(controllerProfiles.Select(GetControllerProfileDisplayName).ToList());
 				this._profilesDropdown.didSelectCellWithIdxEvent += this.ProfileSelected;
 				this._toggleBinder.AddBinding(this._handlingToggle, this.HandlingToggleChanged);
-				this.buttonBinder.AddBinding(this._copyFromLeftButton, this.CopyFormLeftToRight);
+				this.buttonBinder.AddBinding(this._copyFromLeftButton, this.CopyFromLeftToRight);
 				this.buttonBinder.AddBinding(this._copyFromRightButton, this.CopyFromRightToLeft);
 				this.buttonBinder.AddBinding(this._copyFromProfileButton, this.ShowCopyFromProfile);
 
@@ -98,7 +98,7 @@ namespace BeatSaber.GameSettings
 			this.RefreshView();
 		}
 
-		void CopyFormLeftToRight()
+		void CopyFromLeftToRight()
 		{
 			this._profileModel.selectedProfile.CopyFromLeftToRight();
 			this.RefreshView();
@@ -144,8 +144,8 @@ namespace BeatSaber.GameSettings
 		{
 			var controllerProfiles = this._profileModel.profiles;
 			var currentProfile = this._profileModel.selectedProfile;
-			var selectedProfile = controllerProfiles[otherProfileIndex];
-			currentProfile.CopyFromOtherControllerProfile(selectedProfile);
+			var otherProfile = controllerProfiles[otherProfileIndex];
+			currentProfile.CopyFromOtherControllerProfile(otherProfile);
 			this.RefreshView();
 		}
 
