@@ -88,8 +88,7 @@ namespace BeatSaber.GameSettings
 
 		void HandlingToggleChanged(bool value)
 		{
-			var selectedProfile = this._profileModel.selectedProfile;
-			selectedProfile.SetRotateThanMove(value);
+			this._profileModel.selectedProfile.SetRotateThanMove(value);
 		}
 
 		void ProfileSelected(DropdownWithTableView view, int index)
@@ -126,7 +125,7 @@ namespace BeatSaber.GameSettings
 				{
 					var displayName = GetControllerProfileDisplayName(otherProfile);
 					// profileIndex holds the list position i, not otherProfile.index.
-					otherProfileDisplayNames![count] = (profileName: displayName, profileIndex: i);
+					otherProfileDisplayNames[count] = (profileName: displayName, profileIndex: i);
 					count++;
 				}
 			}
