@@ -55,7 +55,6 @@ public class Host
 	string? Do(string[] words)
 	{
 		var number = words.Length == 2 && int.TryParse(words[1], out var n) ? n : -1;
-		var value = 0f;
 		switch (words) {
 		case ["open" or "close"]:
 			if (this._open == (words[0] == "open"))
@@ -81,7 +80,7 @@ public class Host
 			this._offered = null;
 			this._view.CopyProfileResponse(canceled, number);
 			return null;
-		case [var hand, var kind, [var axis], var text] when this._sliders.TryGetValue(hand + " " + kind, out var sliders) && "xyz".Contains(axis) && float.TryParse(text, CultureInfo.InvariantCulture, out value):
+		case [var hand, var kind, [var axis], var text] when this._sliders.TryGetValue(hand + " " + kind, out var sliders) && "xyz".Contains(axis) && float.TryParse(text, CultureInfo.InvariantCulture, out var value):
 			if (this._offsets.enabled) {
 				return "Refused: the offsets are locked.";
 			}
